@@ -358,7 +358,7 @@ namespace ElosGame
                         }
 
                         // Copying from top to bottom in descending row order overwrites the full
-                        // row; row 0 keeps its references and is duplicated into row 1.
+                        // row; row 0 is emptied once every row has moved down.
                         PaneBox[row + 1, 0] = PaneBox[row, 0];
                         PaneBox[row + 1, 1] = PaneBox[row, 1];
                         PaneBox[row + 1, 2] = PaneBox[row, 2];
@@ -369,6 +369,10 @@ namespace ElosGame
                         PaneBox[row + 1, 7] = PaneBox[row, 7];
                         PaneBox[row + 1, 8] = PaneBox[row, 8];
                         PaneBox[row + 1, 9] = PaneBox[row, 9];
+                    }
+                    for (int col = 0; col < 10; col++)
+                    {
+                        PaneBox[0, col] = null;
                     }
                     //记录消减了几块方块，用于记录得分
                     number += 10;
