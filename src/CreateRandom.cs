@@ -14,7 +14,8 @@ namespace ElosGame
             // Multiplying by Ticks can overflow; an unchecked int simply wraps, and Random accepts
             // any seed.
             Random random = new Random(seed * (int)DateTime.Now.Ticks);
-            seed = random.Next(10);
+            // A zero seed would cancel the clock in the next call, so the next seed is 1 to 9.
+            seed = random.Next(1, 10);
             // The max bound is exclusive: GetRandom(1, 8) returns 1 to 7.
             return random.Next(min, max);
         }

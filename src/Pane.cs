@@ -99,8 +99,14 @@ namespace ElosGame
         /// </summary>
         public virtual void Paint(Graphics g)
         {
-            g.FillRectangle(new SolidBrush(mFillColor), new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
-            g.DrawRectangle(new Pen(mBorderColor), new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
+            using (SolidBrush brush = new SolidBrush(mFillColor))
+            {
+                g.FillRectangle(brush, new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
+            }
+            using (Pen pen = new Pen(mBorderColor))
+            {
+                g.DrawRectangle(pen, new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
+            }
         }
     }
 }

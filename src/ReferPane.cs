@@ -26,12 +26,13 @@ namespace ElosGame
         }
 
         /// <summary>
-        /// The base location is computed from the offsets here, so a new pane is placed before
-        /// ReferLocation is set.
+        /// The base location is computed from the offsets here, and the origin is kept as
+        /// ReferLocation.
         /// </summary>
         public ReferPane(Point pReferLocation, int pX, int pY, int pSize, Color pFillColor, Color pBorderColor)
             : base(new Point(pReferLocation.X + pSize * pX, pReferLocation.Y + pSize * pY), pSize, pFillColor, pBorderColor)
         {
+            mReferLocation = pReferLocation;
             mX = pX;
             mY = pY;
         }
