@@ -72,15 +72,15 @@ namespace ElosGame
             mShapes = new Shape[temp.GetLength(0)];
             for (int i = 0; i < temp.GetLength(0); i++)
             {
-                ReferPane[] rpgs = new ReferPane[temp.GetLength(1)];
+                ReferPane[] panes = new ReferPane[temp.GetLength(1)];
                 for (int j = 0; j < temp.GetLength(1); j++)
                 {
                     // Each pane gets its pixel location from the origin plus its cell offset times
                     // the size.
-                    rpgs[j] = new ReferPane(mLocation, temp[i, j].X, temp[i, j].Y, mSize, mFillColor, mBorderColor);
+                    panes[j] = new ReferPane(mLocation, temp[i, j].X, temp[i, j].Y, mSize, mFillColor, mBorderColor);
 
                 }
-                mShapes[i] = new Shape(rpgs, mLocation);
+                mShapes[i] = new Shape(panes, mLocation);
             }
 
             if (mShapes == null) throw new Exception("无法得到图形");

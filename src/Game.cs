@@ -61,30 +61,30 @@ namespace ElosGame
         public Game()
         { }
 
-        public Game(int pWidth, int pHeigth, int pSize)
+        public Game(int pWidth, int pHeight, int pSize)
         {
-            if (pWidth != pSize * 10 || pHeigth != pSize * 20)
+            if (pWidth != pSize * 10 || pHeight != pSize * 20)
             {
                 throw new Exception("宽度必须为方格尺寸的10倍，高度必须为方格尺寸的20倍");
             }
 
             mWidth = pWidth;
-            mHeight = pHeigth;
+            mHeight = pHeight;
             mSize = pSize;
             // Starting at column 3 with offsets up to 3 keeps every new piece inside columns 3-6.
             mStartLocation = new Point(mSize*3, 0);
             
         }
 
-        public Game(int pWidth, int pHeigth, int pSize, Color pFillColor, Color pBorderColor)
+        public Game(int pWidth, int pHeight, int pSize, Color pFillColor, Color pBorderColor)
         {
-            if (pWidth != pSize * 10 || pHeigth != pSize * 20)
+            if (pWidth != pSize * 10 || pHeight != pSize * 20)
             {
                 throw new Exception("宽度必须为方格尺寸的10倍，长度必须为方格尺寸的20倍");
             }
 
             mWidth = pWidth;
-            mHeight = pHeigth;
+            mHeight = pHeight;
             mSize = pSize;
             mFillColor = pFillColor;
             mBorderColor = pBorderColor;
