@@ -198,10 +198,9 @@ namespace ElosGame
         {
             foreach (ReferPane pane in shape.Panes)
             {
-                Pane p = pane;
                 // Panes are stored by reference, so the settled cell keeps the same object the
                 // falling piece painted.
-                mPaneBox[p.Location.Y / mSize, p.Location.X / mSize] = p;
+                mPaneBox[pane.Location.Y / mSize, pane.Location.X / mSize] = pane;
             }
         }
         /// <summary>
