@@ -101,11 +101,11 @@ namespace ElosGame
         {
             using (SolidBrush brush = new SolidBrush(mFillColor))
             {
-                g.FillRectangle(brush, new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
+                g.FillRectangle(brush, Rectangle);
             }
             using (Pen pen = new Pen(mBorderColor))
             {
-                g.DrawRectangle(pen, new Rectangle(mLocation.X, mLocation.Y, mSize, mSize));
+                g.DrawRectangle(pen, Rectangle);
             }
         }
     }
